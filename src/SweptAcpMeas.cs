@@ -34,6 +34,7 @@ namespace Keysight.SA.FastPower
         public FilterTypeChoices[] FilterType { get; set; }
         public double[] FilterAlpha { get; set; }
         public double TriggerLevel { get; set; }
+        public double TriggerDelay { get; set; }
         public TriggerSlopeChoices TriggerSlope { get; set; }
         public TriggerSourceChoices TriggerSource { get; set; }
         public DetectorTypeChoices DetectorType { get; set; }
@@ -112,6 +113,7 @@ namespace Keysight.SA.FastPower
             CreateParameter<double>("TRIG:EXT1:LEV", () => TriggerLevel);
             CreateParameter<TriggerSlopeChoices>("TRIG:EXT1:SLOP", () => TriggerSlope,
                                                  triggerSlope => (int)triggerSlope == 0 ? "POS" : "NEG");
+            CreateParameter<double>("TRIG:EXT1:DEL", () => TriggerDelay, triggerDelay => triggerDelay + ";DEL:STAT ON");
             CreateParameter<TriggerSourceChoices>("ACP:TRIG:SOUR", () => TriggerSource, triggerSource => triggerSource switch
             {
                 TriggerSourceChoices.Free => "IMM",

@@ -1,0 +1,22 @@
+using System.IO;
+using System.Threading;
+using Xunit;
+
+namespace Keysight.SA.FastPower
+{
+    public class TimerTests
+    {
+        [Fact]
+        public void NamedTimerMeasuresTheWorkBetweenBeginAndEnd()
+        {
+            Timer timer = Timer.Begin("Sleep 50 ms");
+            Thread.Sleep(50);
+            Timer.End();
+
+            Assert.InRange(timer.ElapsedTime_ms, 50, 5000);
+            var writer = new StringWriter();
+            Timer.OutputTimers(writer);
+            Assert.Contains(" ms: Sleep 50 ms", writer.ToString());
+        }
+    }
+}
