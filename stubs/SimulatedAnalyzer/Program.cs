@@ -98,19 +98,24 @@ namespace Keysight.SA.FastPower.SimulatedAnalyzer
         private static string ReadAcp()
         {
             double carrierFreq_Hz = Setting("ACP:CARR:RCFR", Setting("FREQ:CENT", s_carrierFrequency_Hz));
-            double carrier_dBm = Power_dBm(carrierFreq_Hz, Setting("ACP:CARR:LIST:BAND", s_carrierBandwidth_Hz));
+            double carrierBandwidth_Hz = Setting("ACP:CARR:LIST:BAND", s_carrierBandwidth_Hz);
+            double carrier_dBm = Power_dBm(carrierFreq_Hz, carrierBandwidth_Hz);
             double[] offsetFreq_Hz = List("ACP:OFFS:LIST");
             double[] offsetBandwidth_Hz = List("ACP:OFFS:LIST:BAND");
             double[] offsetState = List("ACP:OFFS:LIST:STAT");
 
-            var lower_dBm = new double[offsetFreq_Hz.Length];
-            var upper_dBm = new double[offsetFreq_Hz.Length];
+            // Lower relative, lower absolute, upper relative and upper absolute power of each offset.
+            var offsetResults = new List<double>();
             for (int i = 0; i < offsetFreq_Hz.Length; ++i)
             {
                 if (i >= offsetState.Length || offsetState[i] == 0)
+                {
+                    offsetResults.AddRange(new double[4]);
                     continue;
-                lower_dBm[i] = Power_dBm(carrierFreq_Hz - offsetFreq_Hz[i], offsetBandwidth_Hz[i]);
-                upper_dBm[i] = Power_dBm(carrierFreq_Hz + offsetFreq_Hz[i], offsetBandwidth_Hz[i]);
+                }
+                double lower_dBm = Power_dBm(carrierFreq_Hz - offsetFreq_Hz[i], offsetBandwidth_Hz[i]);
+                double upper_dBm = Power_dBm(carrierFreq_Hz + offsetFreq_Hz[i], offsetBandwidth_Hz[i]);
+                offsetResults.AddRange(new[] { lower_dBm - carrier_dBm, lower_dBm, upper_dBm - carrier_dBm, upper_dBm });
             }
 
             double span_Hz = Setting("ACP:FREQ:SPAN", 0);
@@ -120,24 +125,17 @@ namespace Keysight.SA.FastPower.SimulatedAnalyzer
                 .Select(i => Power_dBm(center_Hz - span_Hz / 2 + i * span_Hz / (SpectrumPoints - 1), rbw_Hz))
                 .ToArray();
 
-            var results = new List<double>();
+            IEnumerable<double> results;
             if (s_settings.TryGetValue("ACP:METH", out string method) && method == "FAST")
             {
-                double lowerFirst_dBm = lower_dBm.FirstOrDefault();
-                double upperFirst_dBm = upper_dBm.FirstOrDefault();
-                results.AddRange(new[] { upperFirst_dBm, lowerFirst_dBm, lowerFirst_dBm - carrier_dBm, carrier_dBm, upperFirst_dBm - carrier_dBm });
+                double lower_dBm = offsetResults.ElementAtOrDefault(1);
+                double upper_dBm = offsetResults.ElementAtOrDefault(3);
+                results = new[] { upper_dBm, lower_dBm, lower_dBm - carrier_dBm, carrier_dBm, upper_dBm - carrier_dBm };
             }
             else
             {
-                double carrierDensity_dBmPerHz = carrier_dBm - 10 * Math.Log10(Setting("ACP:CARR:LIST:BAND", s_carrierBandwidth_Hz));
-                results.AddRange(new[] { carrier_dBm, carrier_dBm, carrierDensity_dBmPerHz, 0.0 });
-                for (int i = 0; i < offsetFreq_Hz.Length; ++i)
-                {
-                    bool enabled = i < offsetState.Length && offsetState[i] != 0;
-                    results.AddRange(enabled
-                        ? new[] { lower_dBm[i] - carrier_dBm, lower_dBm[i], upper_dBm[i] - carrier_dBm, upper_dBm[i] }
-                        : new double[4]);
-                }
+                double carrierDensity_dBmPerHz = carrier_dBm - 10 * Math.Log10(carrierBandwidth_Hz);
+                results = new[] { carrier_dBm, carrier_dBm, carrierDensity_dBmPerHz, 0.0 }.Concat(offsetResults);
             }
             return string.Join(",", results.Select(Format));
         }
