@@ -88,8 +88,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
             double maxX = double.IsNaN(axisX.Maximum) ? points.Max(p => p.XValue) : axisX.Maximum;
             double minY = double.IsNaN(axisY.Minimum) ? points.Min(p => p.YValues[0]) : axisY.Minimum;
             double maxY = double.IsNaN(axisY.Maximum) ? points.Max(p => p.YValues[0]) : axisY.Maximum;
+            if (maxY <= minY)
+            {
+                // A flat trace (the automatic axis of a single value) gets a range of 1 around it.
+                minY -= 0.5;
+                maxY += 0.5;
+            }
             var plot = new Rectangle(PlotMargin, PlotMargin / 2, ClientSize.Width - PlotMargin * 3 / 2, ClientSize.Height - PlotMargin * 3 / 2);
-            if (plot.Width <= 0 || plot.Height <= 0 || maxX <= minX || maxY <= minY)
+            if (plot.Width <= 0 || plot.Height <= 0 || maxX <= minX)
                 return;
 
             PointF ToScreen(double x, double y) => new PointF(
@@ -98,7 +104,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
             Graphics g = e.Graphics;
             float labelEnd = float.MinValue;
-            for (double x = minX; !double.IsNaN(axisX.Interval) && x <= maxX + axisX.Interval / 1e6; x += axisX.Interval)
+            for (double x = minX; axisX.Interval > 0 && x <= maxX + axisX.Interval / 1e6; x += axisX.Interval)
             {
                 PointF p = ToScreen(x, minY);
                 g.DrawLine(Pens.LightGray, p.X, plot.Top, p.X, plot.Bottom);
@@ -109,7 +115,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 g.DrawString(text, Font, Brushes.Black, p.X - halfWidth, plot.Bottom + 4);
                 labelEnd = p.X + halfWidth;
             }
-            for (double y = minY; !double.IsNaN(axisY.Interval) && y <= maxY + axisY.Interval / 1e6; y += axisY.Interval)
+            for (double y = minY; axisY.Interval > 0 && y <= maxY + axisY.Interval / 1e6; y += axisY.Interval)
             {
                 PointF p = ToScreen(minX, y);
                 g.DrawLine(Pens.LightGray, plot.Left, p.Y, plot.Right, p.Y);
