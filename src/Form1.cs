@@ -91,7 +91,7 @@ namespace Keysight.SA.FastPower
             SetGating(triggerDelay, acquisitionTime);
         }
 
-        private void SetGating(double triggerDelay, double acquisitionTime)
+        internal void SetGating(double triggerDelay, double acquisitionTime)
         {
             m_meas.TriggerDelay = triggerDelay;
             m_meas.AcquisitionTime = acquisitionTime;

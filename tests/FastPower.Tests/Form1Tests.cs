@@ -28,6 +28,23 @@ namespace Keysight.SA.FastPower
         }
 
         [Fact]
+        public void TimeslotPutsItsTriggerDelayOnTheWireAtTheNextApply()
+        {
+            var meas = m_instrument.CreateMeasurement();
+            meas.Apply();
+            m_instrument.Written.Clear();
+            using (var form = new Form1())
+            {
+                form.UseMeasurement(meas);
+                TdLteModulationSetups.GetTimeslotParameters(TdLteModulationSetups.Timeslot.TS1, out double triggerDelay, out double acquisitionTime);
+                form.SetGating(triggerDelay, acquisitionTime);
+            }
+            meas.Apply();
+
+            Assert.Equal(new[] { "ACP:SWE:TIME 0.0005", "TRIG:EXT1:DEL 0.0005;DEL:STAT ON" }, m_instrument.Written);
+        }
+
+        [Fact]
         public void TdLtePresetChosenTwiceMovesTheCentreOnce()
         {
             var meas = m_instrument.CreateMeasurement();

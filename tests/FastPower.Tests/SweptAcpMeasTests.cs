@@ -65,21 +65,6 @@ namespace Keysight.SA.FastPower
             }, m_instrument.Written);
         }
 
-        [Fact]
-        public void TimeslotPutsItsTriggerDelayOnTheWireAtTheNextApply()
-        {
-            var meas = m_instrument.CreateMeasurement();
-            meas.Apply();
-            m_instrument.Written.Clear();
-
-            TdLteModulationSetups.GetTimeslotParameters(TdLteModulationSetups.Timeslot.TS1, out double triggerDelay, out double acquisitionTime);
-            meas.TriggerDelay = triggerDelay;
-            meas.AcquisitionTime = acquisitionTime;
-            meas.Apply();
-
-            Assert.Equal(new[] { "ACP:SWE:TIME 0.0005", "TRIG:EXT1:DEL 0.0005;DEL:STAT ON" }, m_instrument.Written);
-        }
-
         [Theory]
         [InlineData(SweptAcpMeas.MeasurementMethodChoices.IBW, "0,1,2,3,4,5,6,7,8,9,10,11", new double[] { 5, 9, 1, 11, 7 })]
         [InlineData(SweptAcpMeas.MeasurementMethodChoices.FAST, "0,1,2,3,4", new double[] { 1, 3, 0, 4, 2 })]
