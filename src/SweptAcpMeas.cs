@@ -159,7 +159,7 @@ namespace Keysight.SA.FastPower
         {
             int offsetCount = Bandwidth.Length;
             double minOffset = OffsetFrequency.Min(x => Math.Abs(x));
-            int mainCarrierIndex = Array.IndexOf(OffsetFrequency, minOffset);
+            int mainCarrierIndex = Array.IndexOf(OffsetFrequency, OffsetFrequency.Contains(minOffset) ? minOffset : -minOffset);
 
             // Setup the main carrier parameters.
             m_acpCarrierBandwidth_Hz = Bandwidth[mainCarrierIndex];

@@ -18,6 +18,7 @@ namespace Keysight.SA.FastPower
         private static Dictionary<string, Timer> TimerDict = new Dictionary<string, Timer>();
 
         private static Timer MostRecentTimer;
+        private Timer outerTimer;
         private long begin = 0;
         private long end = 0;
 
@@ -67,6 +68,7 @@ namespace Keysight.SA.FastPower
                 TimerDict.Add(title, returnTimer);
             }
 
+            returnTimer.outerTimer = MostRecentTimer;
             MostRecentTimer = returnTimer;
             returnTimer.Start();
 
@@ -76,6 +78,7 @@ namespace Keysight.SA.FastPower
         public static void End()
         {
             MostRecentTimer.Stop();
+            MostRecentTimer = MostRecentTimer.outerTimer;
         }
 
         public static void OutputTimers()

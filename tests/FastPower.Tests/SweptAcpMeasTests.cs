@@ -63,6 +63,11 @@ namespace Keysight.SA.FastPower
                 "ACP:OFFS:LIST:STAT 1,0,0,0,0,0", "ACP:OFFS:LIST 5000000", "ACP:OFFS:LIST:BAND 1000000",
                 "ACP:OFFS:LIST:FILT 0", "ACP:FREQ:SPAN 11000000",
             }, m_instrument.Written);
+
+            m_instrument.Written.Clear();
+            meas.OffsetFrequency = new[] { -1e6, 5e6 };
+            meas.Apply();
+            Assert.Equal("ACP:CARR:RCFR 1999000000", m_instrument.Written[0]);
         }
 
         [Theory]

@@ -18,5 +18,18 @@ namespace Keysight.SA.FastPower
             Timer.OutputTimers(writer);
             Assert.Contains(" ms: Sleep 50 ms", writer.ToString());
         }
+
+        [Fact]
+        public void NestedEndsStopTheInnerTimerThenTheOuter()
+        {
+            Timer outer = Timer.Begin("Outer");
+            Timer inner = Timer.Begin("Inner");
+            Thread.Sleep(10);
+            Timer.End();
+            Thread.Sleep(10);
+            Timer.End();
+
+            Assert.InRange(outer.ElapsedTime_ms, inner.ElapsedTime_ms + 10, 5000);
+        }
     }
 }
