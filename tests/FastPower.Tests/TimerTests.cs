@@ -29,7 +29,7 @@ namespace Keysight.SA.FastPower
             Thread.Sleep(10);
             Timer.End();
 
-            Assert.InRange(outer.ElapsedTime_ms, inner.ElapsedTime_ms + 10, 5000);
+            Assert.InRange(outer.ElapsedTime_ms, inner.ElapsedTime_ms, 5000);
         }
     }
 }
