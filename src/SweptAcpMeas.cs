@@ -99,7 +99,7 @@ namespace Keysight.SA.FastPower
             });
             CreateParameter<double>("FREQ:CENT", () => CenterFrequency);
             CreateParameter<bool>("POW:EATT:STAT", () => ElecAttBypass, elecAttBypass => elecAttBypass ? "0" : "1");
-            CreateParameter<int>("POW:EATT", () => ElecAttenuation, elecAttenuation => ElecAttBypass ? null : ElecAttenuation.ToString());
+            CreateParameter<int>("POW:EATT", () => ElecAttenuation, elecAttenuation => ElecAttBypass ? null : elecAttenuation.ToString());
             CreateParameter<int>("POW:ATT", () => MechAttenuation);
             CreateParameter<PreAmpModeChoices>("POW:GAIN", () => PreAmpMode, preampMode => preampMode switch
             {
@@ -112,7 +112,7 @@ namespace Keysight.SA.FastPower
             CreateParameter<double>("ACP:SWE:TIME", () => AcquisitionTime);
             CreateParameter<double>("TRIG:EXT1:LEV", () => TriggerLevel);
             CreateParameter<TriggerSlopeChoices>("TRIG:EXT1:SLOP", () => TriggerSlope,
-                                                 triggerSlope => (int)triggerSlope == 0 ? "POS" : "NEG");
+                                                 triggerSlope => triggerSlope == TriggerSlopeChoices.Positive ? "POS" : "NEG");
             CreateParameter<double>("TRIG:EXT1:DEL", () => TriggerDelay, triggerDelay => triggerDelay + ";DEL:STAT ON");
             CreateParameter<TriggerSourceChoices>("ACP:TRIG:SOUR", () => TriggerSource, triggerSource => triggerSource switch
             {
@@ -152,7 +152,7 @@ namespace Keysight.SA.FastPower
             m_WriteString("INST:SEL SA");
             m_WriteString("*RST");
             m_WriteString("CONF:ACP");
-            m_WriteString($"ACP:AVER:COUN 1");
+            m_WriteString("ACP:AVER:COUN 1");
         }
 
         public void Apply()
