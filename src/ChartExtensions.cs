@@ -135,12 +135,12 @@ namespace Keysight.SA.FastPower
             if (chart.Series[0].Points.Count == 0)
                 return;
 
-            var p1 = chart.Series[0].Points.FindMaxByValue();
-            p1.MarkerBorderColor = System.Drawing.Color.Green;
-            p1.MarkerColor = System.Drawing.Color.Transparent;
-            p1.MarkerSize = 10;
-            p1.MarkerStyle = MarkerStyle.Diamond;
-            p1.Label = string.Format("{0:0.00}", p1.YValues[0]);
+            var peakPoint = chart.Series[0].Points.FindMaxByValue();
+            peakPoint.MarkerBorderColor = System.Drawing.Color.Green;
+            peakPoint.MarkerColor = System.Drawing.Color.Transparent;
+            peakPoint.MarkerSize = 10;
+            peakPoint.MarkerStyle = MarkerStyle.Diamond;
+            peakPoint.Label = string.Format("{0:0.00}", peakPoint.YValues[0]);
         }
     }
 }

@@ -270,18 +270,18 @@ namespace Keysight.SA.FastPower
             channelPower_dBm = Read();
 
             m_WriteString("STAT:QUES:INT?");
-            var statusString = m_ReadString();
-            int statusWord = int.Parse(statusString);
+            var response = m_ReadString();
+            int statusWord = int.Parse(response);
             int bitMask = 1 << 4;
             adcOverRange = ((statusWord & bitMask) != 0);
 
             m_WriteString("ACP:FREQ:SPAN?");
-            statusString = m_ReadString();
-            double spanHz = double.Parse(statusString);
+            response = m_ReadString();
+            double spanHz = double.Parse(response);
 
             m_WriteString("FETC:ACP4?");
-            statusString = m_ReadString();
-            string[] strSpectrum = statusString.Split(',');
+            response = m_ReadString();
+            string[] strSpectrum = response.Split(',');
             spectrum_dBm = strSpectrum.Select(x => double.Parse(x)).ToArray();
 
             // The first index of spectrum corresponds to f = -SPAN/2
