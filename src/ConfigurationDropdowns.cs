@@ -1,9 +1,3 @@
-using System.Windows.Forms;
-
-
-using Keysight.SA.FastPower;
-
-
 namespace Keysight.SA.FastPower
 {
     #region Enums for drop down lists
